@@ -43,7 +43,7 @@ class Service:
         if token not in self.tokens:
             return ""
         trans_id = uuid.uuid4().hex
-        self.transfers[trans_id] = {"name": name, "size": int(size), "data": [], "hashes": []}
+        self.transfers[trans_id] = {"name": name, "size": int(size), "data": []}
         return trans_id
 
     def SendData(self, transId, data, sequenceNum, hash):
@@ -53,7 +53,6 @@ class Service:
                 or int(sequenceNum) != len(transfer["data"]) + 1:
             return False
         transfer["data"].append(data)
-        transfer["hashes"].append(hash)
         return True
 
     def FinishTransfer(self, transId, totalSegmentCount, combinedHash):
@@ -62,7 +61,7 @@ class Service:
             return False
         data = b"".join(transfer["data"])
         if len(data) != transfer["size"] or \
-                hashlib.sha1(b"".join(transfer["hashes"])).digest() != base64.b64decode(combinedHash):
+                hashlib.sha1(b"".join(hashlib.sha1(d).digest() for d in transfer["data"])).digest() != base64.b64decode(combinedHash):
             return False
         with open(os.path.join(self.store, transfer["name"]), "wb") as f:
             f.write(data)
