@@ -92,7 +92,7 @@ namespace VMC.BAU
                 }
 
                 // The whole file is read into one buffer, so memory use equals file size.
-                using (FileStream origFileStream = new FileStream(srcFileName, FileMode.Open))
+                using (FileStream origFileStream = new FileStream(srcFileName, FileMode.Open, FileAccess.Read))
                 {
                     using (FileStream gzipFileStream = File.Create(dstFileName))
                     {
@@ -131,7 +131,7 @@ namespace VMC.BAU
                 throw new BAUException(StatusCode.ERROR_FILE_NOT_FOUND, "File does not exist",null);
             }
 
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 SendStream(fs, truncFilePath, fileType);
             }

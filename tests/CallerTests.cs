@@ -53,6 +53,23 @@ namespace VMC.BAU.Tests
         }
 
         [Fact]
+        public void CompressFileAndSendFileReadAFileThatAnotherReaderHoldsOpen()
+        {
+            string file = _stub.MakeFile("held.xml", new byte[1500]);
+            var ft = new FileTransfer(_stub.Url);
+            ft.Authenticate(FileTransfer.AuthenticationType.SharedKey, Stub.SharedKey, "VMCOBA", "Acme", "", "", _stub.Log);
+
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                ft.CompressFile(file, file + ".gz");
+                ft.SendFile(file, FileTransfer.EncodingType.Xml);
+            }
+
+            Assert.True(new FileInfo(file + ".gz").Length > 0);
+            Assert.Equal(1500, new FileInfo(Path.Combine(_stub.Store, "held.xml")).Length);
+        }
+
+        [Fact]
         public void GeneratedClientAnswersAsyncCallsThroughItsCompletedEvent()
         {
             var ws = new VMC.BAU.FTWS.FileTransfer();
