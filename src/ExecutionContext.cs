@@ -130,9 +130,10 @@ namespace VMC.BAU
 
             try
             {
-                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(_key);
-
-                wsURL = (string)regKey.GetValue("FTWSUrl", "https://esm.zalvodor.example/FileTransfer/Filetransfer.asmx");
+                using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(_key))
+                {
+                    wsURL = (string)regKey.GetValue("FTWSUrl", "https://esm.zalvodor.example/FileTransfer/Filetransfer.asmx");
+                }
             }
             catch
             {
@@ -154,9 +155,10 @@ namespace VMC.BAU
 
             try
             {
-                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(_key);
-
-                logPath = (string)regKey.GetValue("logPath");               
+                using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(_key))
+                {
+                    logPath = (string)regKey.GetValue("logPath");
+                }
             }
             catch
             {
