@@ -78,7 +78,7 @@ namespace VMC.BAU
             }
             catch (FormatException fex)
             {
-                statusCode = 2;
+                statusCode = (int)StatusCode.ERROR_INVALID_PARAMETER;
                 Logger.LogEvent(logPath, fex.Message, System.Diagnostics.EventLogEntryType.Error);
             }          
             catch (System.Web.Services.Protocols.SoapException wex)
@@ -89,7 +89,7 @@ namespace VMC.BAU
             catch (System.Net.WebException webex)
             {
                 //Web Service Site Not Found/No Internet - Webexception error code =10
-                statusCode = 10;
+                statusCode = (int)StatusCode.ERROR_WEB_SERVICE;
                 Logger.LogEvent(logPath, webex.Message, System.Diagnostics.EventLogEntryType.Error);
             }
             catch (System.Net.Sockets.SocketException socex)
@@ -100,7 +100,7 @@ namespace VMC.BAU
             catch(Exception ex)
             {
                 // This handler must stay last, or it would take every case above it.
-                statusCode = 13;
+                statusCode = (int)StatusCode.ERROR_FAILED;
                 Logger.LogEvent(logPath, ex.Message, System.Diagnostics.EventLogEntryType.Error);
             }
 

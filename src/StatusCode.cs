@@ -3,9 +3,8 @@ using System;
 namespace VMC.BAU
 {
     /// <summary>
-    /// Status codes returned by ExecutionContext.Run as the process exit code. The values that Run
-    /// hard-codes (2 for a FormatException, 10 for a WebException, 13 for any other exception)
-    /// match the members of the same meaning.
+    /// Status codes returned by ExecutionContext.Run as the process exit code. Run also returns 9
+    /// for a SocketException and 11 for a SoapException, which have no member here.
     /// </summary>
     public enum StatusCode
     {
