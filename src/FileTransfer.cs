@@ -237,7 +237,7 @@ namespace VMC.BAU
                     // Disposing the reader also closes the caller's stream.
                     if (br != null)
                     {
-                        ((IDisposable)br).Dispose();
+                        br.Dispose();
                     }
                 }
 
