@@ -33,10 +33,6 @@ namespace VMC.BAU
         public int UploadBA(string fileName, bool doCompression, string referenceId1,
                             string referenceId2, string referenceId3, string wsURL, BAUProxy proxyInfo)
         {
-            // code is never changed here, so a normal return is always 0 and failures reach the
-            // caller only as exceptions.
-            int code = 0;
-
             // Only the empty string is rejected here; a null URL passes this check.
             if (string.Empty == wsURL)
             {
@@ -45,11 +41,9 @@ namespace VMC.BAU
              
             FileTransfer ft = GetUploaderService(wsURL, proxyInfo);
 
-            FileTransfer.AuthenticationType authType = FileTransfer.AuthenticationType.SharedKey;
-
             // Authenticate stores the token, transfer size and log path that SendFile depends on,
             // so it must run before any send.
-            ft.Authenticate(authType, _VMCOBA_SharedKey, _typeId, referenceId1, referenceId2, referenceId3, _logPath);
+            ft.Authenticate(FileTransfer.AuthenticationType.SharedKey, _VMCOBA_SharedKey, _typeId, referenceId1, referenceId2, referenceId3, _logPath);
             if (fileName.Length == 0)
             {
                 throw new BAUException(StatusCode.ERROR_INVALID_PARAMETER, "Invalid file name", null);
@@ -57,7 +51,8 @@ namespace VMC.BAU
 
             SendFile(fileName, doCompression, ft);
 
-            return code;
+            // A normal return is always 0; failures reach the caller only as exceptions.
+            return 0;
         }
         /// <summary>
         /// To upload files to the BA web server
@@ -67,15 +62,13 @@ namespace VMC.BAU
         /// <param name="ft">FTWS object</param>
         void SendFile(string fileName, bool doCompression,FileTransfer ft)
         {
-            string fileToUpload = string.Empty;
-
             //Compress the file and then upload the compressed image
             if (doCompression)
             {
                 // The compressed copy is written beside the source with ".gz" appended, e.g.
                 // report.xml becomes report.xml.gz, and an existing file of that name is
                 // overwritten.
-                fileToUpload = fileName + ".gz";
+                string fileToUpload = fileName + ".gz";
 
                 ft.CompressFile(fileName, fileToUpload);
                 ft.SendFile(fileToUpload, FileTransfer.EncodingType.CompressedXml);
@@ -104,13 +97,9 @@ namespace VMC.BAU
                 return ft;
             }
 
-            string uri = proxy.Uri;
-            string userName = proxy.UserName;
-            string password = proxy.Password;
-
             // new Uri throws if proxy.Uri is null or malformed.
-            ft.Proxy = new WebProxy(new Uri(uri));
-            ft.Proxy.Credentials = new NetworkCredential(userName, password);
+            ft.Proxy = new WebProxy(new Uri(proxy.Uri));
+            ft.Proxy.Credentials = new NetworkCredential(proxy.UserName, proxy.Password);
             ft.Proxy.BypassProxyOnLocal = true;
             return ft;
         }     

@@ -110,11 +110,9 @@ namespace VMC.BAU
         private int RunBAUploader(string filePath, bool doCompression, string companyName,
                                 string jobId, string computerName, string logPath)
         { 
-            int statusCode = 0;
-            string url = string.Empty;          
             BAUploader uploader = new BAUploader(logPath);
-            url = GetWSUrl();
-            statusCode = uploader.UploadBA(filePath, doCompression, companyName, jobId, computerName, url, null);      
+            string url = GetWSUrl();
+            int statusCode = uploader.UploadBA(filePath, doCompression, companyName, jobId, computerName, url, null);      
           
             Application.Exit();
            
@@ -150,7 +148,6 @@ namespace VMC.BAU
         /// </summary>
         string GetLogPath()
         {
-            string exePath = string.Empty;
             string logPath = string.Empty;
 
             try
@@ -162,7 +159,7 @@ namespace VMC.BAU
             }
             catch
             {
-                exePath = Assembly.GetExecutingAssembly().Location;
+                string exePath = Assembly.GetExecutingAssembly().Location;
                 logPath = Path.GetDirectoryName(exePath);
                 logPath = Path.Combine(logPath, "VMC.BAU.log");
             }

@@ -11,8 +11,7 @@ namespace VMC.BAU
         static int Main(string[] args)
         {
 
-            int statusCode = 0;
-            statusCode = _context.Run();
+            int statusCode = _context.Run();
             // Run catches every exception, so the exit code is always one of its mapped status
             // values.
             System.Environment.ExitCode = statusCode;
