@@ -4,7 +4,7 @@ namespace VMC.BAU
 {
     /// <summary>
     /// Carries a StatusCode that ExecutionContext.Run turns into the process exit code; BAUMsg and
-    /// InnerException1 make up the logged message.
+    /// InnerException make up the logged message.
     /// </summary>
     internal class BAUException : ApplicationException
     {
@@ -22,7 +22,7 @@ namespace VMC.BAU
             set { _message = value; }
         }
 
-        public Exception InnerException1
+        public new Exception InnerException
         {
             get { return _innerException; }
         }

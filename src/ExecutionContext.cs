@@ -67,11 +67,11 @@ namespace VMC.BAU
             {
 
                 string message = bex.BAUMsg;
-                if (bex.InnerException1 != null)
+                if (bex.InnerException != null)
                 {
                     // The inner message is prefixed with no separator, e.g. "Timeout" + "Send data
                     // failed".
-                    message = bex.InnerException1.Message + bex.BAUMsg;
+                    message = bex.InnerException.Message + bex.BAUMsg;
                 }
                 Logger.LogEvent(logPath, message, System.Diagnostics.EventLogEntryType.Error);
                 statusCode = (int)bex.StatusCode;              
